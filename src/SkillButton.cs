@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class SkillButton : MonoBehaviour
+{
+    public GameObject ObjCheck;
+    public SkillUIControl skillUI;
+    /// <summary>
+    /// Shows the marker once if any unlocked skill can be bought now.
+    /// </summary>
+    public void Start()
+    {
+        for (int i = 0; i < skillUI.skillObj.Length; i++)
+        {
+            if (skillUI.skillObj[i].Check())
+            {
+                ObjCheck.SetActive(true);
+                break;
+            }
+        }
+    }
+    public void CheckMe()
+    {
+        ObjCheck.SetActive(false);
+    }
+}
