@@ -14,9 +14,7 @@ public class BoxHitControl : MonoBehaviour
    void OnTriggerEnter(Collider col)
     {
         if(col.gameObject.tag == "enemy"){
-            // Range(0,100) with ints yields 0 to 99, and <= makes the crit chance one point higher
-            // than the sum; a sum of 0 still crits on a 0 roll.
-            if (Random.Range(0, 100) <= PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
+            if (Random.Range(0, 100) < PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
             {
                 // Critical damage is base damage times (2 + CreateDamageSacle).
                 col.GetComponent<EnemyBase>().hit(PlayerControl.Instance.CurrentDame * (2 + PlayerControl.Instance.CreateDamageSacle), PlayerControl.Instance.transform.position,true);

@@ -16,8 +16,7 @@ public class BoxHitFallControl : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         if(col.gameObject.tag == "enemy"){
-            // Same crit roll as BoxHitControl: 0 to 99, inclusive threshold.
-            if (Random.Range(0, 100) <= PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
+            if (Random.Range(0, 100) < PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
             {
                 col.GetComponent<EnemyBase>().hit(PlayerControl.Instance.CurrentDame * (2 + PlayerControl.Instance.CreateDamageSacle), true, true);
             }

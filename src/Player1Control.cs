@@ -107,6 +107,24 @@ public class Player1Control : PlayerControl {
 		}
 	}
 	
+	public void CallVibration () {
+		if (PlayerPrefs.GetInt ("enableVibra") == 0) {
+			Handheld.Vibrate ();
+		}
+	}
+	
+	public void OpenFottStep () {
+		AudioControl.Instance.OpenFootStep ();
+	}
+	
+	public void OpenAttk (int index) {
+		AudioControl.Instance.OpenPlayerAttack (index);
+	}
+	
+	public void OpenTalk (int index) {
+		AudioControl.Instance.OpenPlayerTalk (index);
+	}
+	
 	public void CreateSlashAttck (string name) {
 		if (GameStatesControl.Instance.gameState == GameStatesControl.GameState.playing || GameStatesControl.Instance.gameState == GameStatesControl.GameState.tutorial) {
 			Transform tr1 = PoolManager.Pools ["effect"].Spawn (name);
@@ -520,6 +538,10 @@ public class Player1Control : PlayerControl {
 	
 	public void AddForceSkill3 () {
 		rbody.velocity = new Vector3 (transform.right.x * 15, 0);
+	}
+	
+	public void OffForceSkill3 () {
+		rbody.velocity = new Vector3 (0, rbody.velocity.y, 0);
 	}
 	
 	public void OnSkill()

@@ -59,8 +59,6 @@ public class PlayerControl : MonoBehaviour {
         CurrentDame = OriDamage * basePlayer.ScaleDDA1 * (1 + PlayerPrefs.GetFloat("attack1value") / 100);
     }
     public void MathfDameS1() {
-        // Skill bonuses are also added to ScaleDS1..3 in Init, so skill damage counts the saved
-        // percent twice.
         CurrentDame = OriDamage * basePlayer.ScaleDS1 * (1 + PlayerPrefs.GetFloat("skill1value") / 100);
     }
     public void MathfDameS2() {
@@ -125,7 +123,7 @@ public class PlayerControl : MonoBehaviour {
     }
     /// <summary>
     /// Sets Instance, rebuilds every stat from PlayerPrefs and spawns weapon and helmet from the
-    /// pools; call once per spawn, because the skill scales on basePlayer are increased in place.
+    /// pools.
     /// </summary>
     public virtual void Init(int indexW,int indexH,Vector3 Pos,bool isLock = false)
     {
@@ -154,7 +152,7 @@ public class PlayerControl : MonoBehaviour {
         shield = Mathf.Round(basePlayer.baseD * (1 + basePlayer.vD * Mathf.Pow(level, basePlayer.scaleD) - basePlayer.vD) + PlayerPrefs.GetFloat("shields") * baseGame[1].baseUp + PlayerPrefs.GetFloat("shields") * (PlayerPrefs.GetFloat("shields") + 1) * baseGame[1].valueUp / 2);
         // Only the series term of the HP upgrade is scaled by Passiveskill2; the level part and n
         // * baseUp are not.
-        hp = Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH) + PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2 * (1 + PlayerPrefs.GetFloat("Passiveskill2") / 100));
+        hp = Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH) + PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2 * (1 + PlayerPrefs.GetFloat("Passiveskill2value") / 100));
 
         // The power-up is spent on this spawn: the flag is cleared before the 1.5x boost, so it
         // applies to one Init only.
@@ -178,7 +176,7 @@ public class PlayerControl : MonoBehaviour {
         CreateDamageSacle = (PlayerPrefs.GetFloat("critdamage") * baseGame[3].baseUp + PlayerPrefs.GetFloat("critdamage") * (PlayerPrefs.GetFloat("critdamage") + 1) * baseGame[3].valueUp / 2) / 100;
         // Fixed at 15% of max hp; a max hp of 200 gives 30.
         DamageTaken = hp * 15 / 100;
-        PerScreat = PlayerPrefs.GetFloat("Passiveskill3");
+        PerScreat = PlayerPrefs.GetFloat("Passiveskill3value");
 
         Transform wpon = PathologicalGames.PoolManager.Pools["weapon"].Spawn("weapon" + indexW);
         wpon.parent = Sword;
@@ -193,11 +191,6 @@ public class PlayerControl : MonoBehaviour {
         this.helmet = helmet;
 
 
-        // += on the shared BasePlayer means every Init adds the bonus again on top of earlier
-        // calls.
-        basePlayer.ScaleDS1 += PlayerPrefs.GetFloat("skill1value")/100;
-        basePlayer.ScaleDS2 += PlayerPrefs.GetFloat("skill2value") / 100;
-        basePlayer.ScaleDS3 += PlayerPrefs.GetFloat("skill3value") / 100;
         countDownSkill1 =  PlayerPrefs.GetFloat("skill1countdown");
         countDownSkill2 = PlayerPrefs.GetFloat("skill2countdown");
         countDownSkill3 = PlayerPrefs.GetFloat("skill3countdown");

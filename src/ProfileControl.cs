@@ -35,7 +35,7 @@ public class ProfileControl : MonoBehaviour {
         EXP.text = "" + (BAR.fillAmount*100).ToString("F") + "%";
         float atk1 = Mathf.Round(PlayerPrefs.GetFloat("attacks") * baseGame[0].baseUp + PlayerPrefs.GetFloat("attacks") * (PlayerPrefs.GetFloat("attacks") + 1) * baseGame[0].valueUp / 2 * (1 + PlayerPrefs.GetFloat("attack1value") / 100));
         float def1 = Mathf.Round(PlayerPrefs.GetFloat("shields") * baseGame[1].baseUp + PlayerPrefs.GetFloat("shields") * (PlayerPrefs.GetFloat("shields") + 1) * baseGame[1].valueUp / 2);
-        float hi1 = Mathf.Round(PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2 * (1 + PlayerPrefs.GetFloat("Passiveskill2") / 100));
+        float hi1 = Mathf.Round(PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2 * (1 + PlayerPrefs.GetFloat("Passiveskill2value") / 100));
 
         // atk1 already includes attack1value, and this line adds the percent again to the shown
         // bonus.
@@ -45,9 +45,9 @@ public class ProfileControl : MonoBehaviour {
 
         // hi1 already includes Passiveskill2 on its series term, and the shown bonus adds the
         // percent once more.
-        HP.text = "" + Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)) + "\t<color=green> (+" + (int)(hi1 + hi1 * PlayerPrefs.GetFloat("Passiveskill2") / 100) + ")</color>";
+        HP.text = "" + Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)) + "\t<color=green> (+" + (int)(hi1 + hi1 * PlayerPrefs.GetFloat("Passiveskill2value") / 100) + ")</color>";
 
-        CRIT.text = "" + PlayerPrefs.GetFloat("Passiveskill3") + "% " + "\t<color=green> (+0%)</color>";
+        CRIT.text = "" + PlayerPrefs.GetFloat("Passiveskill3value") + "% " + "\t<color=green> (+0%)</color>";
         CRITDAM.text = "" + PlayerPrefs.GetFloat("MaxCritDamage");
 
         // Completion out of 90 levels, 30 per mode: the highest unlocked mode counts the modes

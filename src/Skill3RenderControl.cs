@@ -30,8 +30,7 @@ public class Skill3RenderControl : MonoBehaviour
     {
         if (col.gameObject.tag == "enemy")
         {
-            // Range(0,100) gives 0 to 99; a chance sum of 0 still crits on a roll of 0.
-            if (UnityEngine.Random.Range(0,100) <= PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
+            if (UnityEngine.Random.Range(0,100) < PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
             {
                 col.GetComponent<EnemyBase>().hit(d * (2 + PlayerControl.Instance.CreateDamageSacle),true,true);
 

@@ -75,6 +75,6 @@ public class StaminaControl : MonoBehaviour
 
     public bool CheckStamina(int value)
     {
-        return true;
+        return Stamina >= value;
     }
 }

@@ -25,7 +25,7 @@ public class winUiControl : MonoBehaviour
     public GameObject rewardExp;
 
     /// <summary>
-    /// time is in seconds and is not zero-padded, so 125 shows "2:5".
+    /// time is in seconds, so 125 shows "2:05".
     /// </summary>
     public void Init( bool[] completemission, int exp, int gold , int time)
     {
@@ -33,7 +33,7 @@ public class winUiControl : MonoBehaviour
         complMiss = completemission;
         t[0].text = "0000";
         t[1].text = "0000";
-        t[2].text = (time / 60) + ":" + (time % 60);
+        t[2].text = (time / 60) + ":" + (time % 60).ToString("00");
         _gold = gold;
         _exp = exp;
         curExp = 0;

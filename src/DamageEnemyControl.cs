@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DamageEnemyControl : MonoBehaviour
+{
+    public EnemyBase EBase;
+}
