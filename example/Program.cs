@@ -56,7 +56,6 @@ public static class Program
                 return "time " + Time.time.ToString("F2") + "s";
             case "call":
                 var target = Get(w[1]);
-                if (!target.activeInHierarchy) return w[1] + " is not active";
                 if (target.GetComponent<Button>() is Button b && !b.interactable) return w[1] + " is not interactable";
                 target.SendMessage(w[2], w.Length > 3 ? w[3] : null);
                 return "ok";
@@ -79,7 +78,7 @@ public static class Program
                 return "ok";
             case "show":
                 return string.Join("\n", (w.Length > 1 ? new[] { Get(w[1]) } : Engine.Objects.Where(g => g.transform.parent == null))
-                    .SelectMany(g => Show(g, w.Length > 1)));
+                    .SelectMany(g => Show(g, g.name, w.Length > 1)));
             case "prefs":
                 return string.Join("\n", PlayerPrefs.Lines);
             default:
@@ -87,13 +86,22 @@ public static class Program
         }
     }
 
-    static IEnumerable<string> Show(GameObject g, bool all)
+    static IEnumerable<string> Show(GameObject g, string path, bool all)
     {
         if (!g.activeInHierarchy && !all) yield break;
         var values = g.GetComponents<Component>().Select(Describe).Where(v => v != null).ToList();
-        if (values.Count > 0) yield return g.name + (g.activeInHierarchy ? "" : " (hidden)") + ": " + string.Join(", ", values);
+        if (values.Count > 0) yield return path + (g.activeInHierarchy ? "" : " (hidden)") + ": " + string.Join(", ", values);
         for (int i = 0; i < g.transform.childCount; i++)
-            foreach (var s in Show(g.transform.GetChild(i).gameObject, all)) yield return "  " + s;
+        {
+            var child = g.transform.GetChild(i).gameObject;
+            foreach (var s in Show(child, path + "/" + child.name, all)) yield return s;
+        }
+    }
+
+    static string Tint(string name, float r, float g, float b, float a)
+    {
+        var c = new Color(r, g, b, a);
+        return c == Color.white ? "" : ", " + name + " " + c;
     }
 
     static string Describe(Component c)
@@ -107,7 +115,10 @@ public static class Program
             case Toggle t: return t.isOn ? "on" : "off";
             case Button b: return b.interactable ? null : "disabled";
             case Animator a: return a.state == null ? null : "playing " + a.state;
-            case SkeletonAnimation sa: return "skeleton at " + sa.transform.localPosition + (sa.AnimationState.tracks.TryGetValue(0, out var e) ? " playing " + e.Animation.Name + (e.Loop ? " (loop)" : "") : " no animation");
+            case SkeletonAnimation sa:
+                var k = sa.Skeleton;
+                return "skeleton at " + sa.transform.localPosition + (sa.AnimationState.tracks.TryGetValue(0, out var e) ? " playing " + e.Animation.Name + (e.Loop ? " (loop)" : "") : " no animation")
+                    + Tint("colour", k.R, k.G, k.B, k.A) + string.Concat(k.Slots.Select(s => Tint(s.Name, s.R, s.G, s.B, s.A)));
             default: return null;
         }
     }

@@ -98,6 +98,11 @@ namespace Spine.Unity
         public Skeleton Skeleton { get; private set; }
         public AnimationState AnimationState { get; private set; }
 
+        void Awake()
+        {
+            if (skeletonDataAsset != null) Initialize(false);
+        }
+
         public void Initialize(bool overwrite)
         {
             if (Skeleton != null && !overwrite) return;

@@ -26,7 +26,10 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
 
-        public static GameObject Find(string name) { return objects.FirstOrDefault(g => g.name == name); }
+        public static GameObject Find(string name)
+        {
+            return objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy) ?? objects.FirstOrDefault(g => g.name == name);
+        }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
