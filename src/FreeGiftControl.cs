@@ -86,6 +86,8 @@ public class FreeGiftControl : MonoBehaviour
                         // Stops the running countdown so only the new chain ticks.
                         StopAllCoroutines();
                         PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold") + System.Convert.ToInt32(value * 0.25f));
+                        MenuControl.Instance.goldTextControl.Change();
+                        btShow.interactable = false;
                         // Locks the gift for 30 minutes, the same 30 passed to the notification.
                         PlayerPrefs.SetString("timeRewarded", (System.DateTime.UtcNow + new System.TimeSpan(0, 30, 0)).ToString());
                         NotificationControl.CallNotiOpenBox(30);

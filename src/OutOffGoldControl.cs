@@ -237,6 +237,7 @@ public class OutOffGoldControl : MonoBehaviour
                                     // Pays the same 0.25x amount shown in tRemains; value must
                                     // still hold the sum computed when the popup opened.
                                     PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold") + Convert.ToInt32(value * 0.25f));
+                                    MenuControl.Instance.goldTextControl.Change();
                                     // Starts the shared 30-minute cooldown, used by both gold and
                                     // gems.
                                     PlayerPrefs.SetString("timeRewarded", DateTime.UtcNow.Add(new TimeSpan(0, 30, 0)).ToString());
@@ -258,6 +259,7 @@ public class OutOffGoldControl : MonoBehaviour
                                     gameObject.SetActive(false);
                                     StopAllCoroutines();
                                     PlayerPrefs.SetFloat("gem", PlayerPrefs.GetFloat("gem") + Convert.ToInt32(value * 0.25f));
+                                    MenuControl.Instance.gemTextControl.Change();
                                     PlayerPrefs.SetString("timeRewarded", DateTime.UtcNow.Add(new TimeSpan(0, 30, 0)).ToString());
                                     NotificationControl.CallNotiOpenBox(30);
                                 }
@@ -284,6 +286,7 @@ public class OutOffGoldControl : MonoBehaviour
                                     }
                                     else
                                     {
+                                        MenuControl.Instance.staminaTextControl.Change();
                                         if (GameStatesControl.Instance.gameState == GameStatesControl.GameState.pause)
                                         {
                                             GameManager.Instance.RePlay();
