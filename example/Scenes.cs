@@ -217,7 +217,10 @@ public static class Scenes
         var skill = Panel("Skill", canvas, panels);
         var skillUI = skill.gameObject.AddComponent<SkillUIControl>();
         skillUI.skillObj = nameSkill.Select((n, i) => Skill(n, levelSkill[i], skill.transform)).ToArray();
-        skillUI.inforControl = Add<InfoSkillControl>("SkillInfo", skill.transform);
+        var skillInfo = skillUI.inforControl = Obj("SkillInfo", skill.transform).AddComponent<InfoSkillControl>();
+        skillInfo.prices = Obj("Prices", skillInfo.transform);
+        (skillInfo.goldText, skillInfo.gemText) = (Label("goldText", skillInfo.prices.transform, ""), Label("gemText", skillInfo.prices.transform, ""));
+        Fill(skillInfo);
         menu.skillUI = Fill(skillUI);
         menu.skillPanel = skill.gameObject;
         menu.skillGoldBt = Obj("SkillGoldBt", skill.transform, true, 100, -150).transform;

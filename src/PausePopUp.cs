@@ -18,8 +18,8 @@ public class PausePopUp : MonoBehaviour
         // timeScale 0 stops physics and scaled time; every exit path (Home, Replay, Resume) sets
         // it back to 1.
         Time.timeScale = 0;
-        Music.value = PlayerPrefs.GetFloat("volumnMusic");
-        Fx.value = PlayerPrefs.GetFloat("volumnFX");
+        Music.value = PlayerPrefs.GetFloat("volumnMusic", 1);
+        Fx.value = PlayerPrefs.GetFloat("volumnFX", 1);
         // Stored 0 means on, so a missing key (0) defaults both toggles to on.
         Efff.isOn = PlayerPrefs.GetInt("enableEff") == 0 ? true : false;
         Vibra.isOn = PlayerPrefs.GetInt("enableVibra") == 0 ? true : false;

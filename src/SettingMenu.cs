@@ -13,8 +13,8 @@ public class SettingMenu : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        Music.value = PlayerPrefs.GetFloat("volumnMusic");
-        Fx.value = PlayerPrefs.GetFloat("volumnFX");
+        Music.value = PlayerPrefs.GetFloat("volumnMusic", 1);
+        Fx.value = PlayerPrefs.GetFloat("volumnFX", 1);
         Efff.isOn = (PlayerPrefs.GetInt("enableEff") == 0) ? true : false;
         Vibra.isOn = (PlayerPrefs.GetInt("enableVibra") == 0) ? true : false;
     }

@@ -55,8 +55,8 @@ public class StaminaControl : MonoBehaviour
         }
     }
     /// <summary>
-    /// Without clamp, a gain from at or below 200 is capped at 200; losses and the clamp flag add
-    /// the value as is.
+    /// Without clamp, a gain from at or below 200 is capped at 200 and a gain above 200 adds
+    /// nothing; losses and the clamp flag add the value as is.
     /// </summary>
     public void changeStamina(int value,bool clamp = false)
     {
@@ -65,7 +65,7 @@ public class StaminaControl : MonoBehaviour
             if (Stamina <= 200 && value > 0)
             {
                 Stamina = Mathf.Clamp(Stamina + value, 0, 200);
-            }else
+            }else if (value < 0)
                 Stamina = Stamina + value;
         }
         else Stamina = Stamina + value;
