@@ -119,6 +119,7 @@ public class MenuTests : Game
         Run("call Skill clickinforSkill 0");
         Assert.Equal(("Lv.0", "+0% damage\n Cooldown 0 s", "50", "5"), (info.levelText.text, info.nowText.text, info.goldText.text, info.gemText.text));
         Run("call Skill BuyGold");
+        Assert.Equal(10f, PlayerPrefs.GetFloat("skill1countdown"));
         Run("call Skill BuyGem");
         Assert.Equal((2, 10f, 9.5f, 0f, 5f), (PlayerPrefs.GetInt("skill1"), PlayerPrefs.GetFloat("skill1value"), PlayerPrefs.GetFloat("skill1countdown"), PlayerPrefs.GetFloat("gold"), PlayerPrefs.GetFloat("gem")));
         Assert.Equal(("Lv.2", "+10% damage\n Cooldown 9.5 s", "150"), (info.levelText.text, info.nowText.text, info.goldText.text));
