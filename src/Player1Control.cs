@@ -252,9 +252,9 @@ public class Player1Control : PlayerControl {
 		// light ones: with shield 10, a 10-point hit deals 5 and a 40-point hit deals 32.
 		_hpD = _hpD * _hpD / (_hpD + shield);
 		AudioControl.Instance.OnPlayerHit ();
-		// A reduced value of zero or less becomes 1, so a hit that registers always costs at least
+		// A reduced value under 1 becomes 1, so a hit that registers always costs at least
 		// one point.
-		if (_hpD <= 0) {
+		if (_hpD < 1) {
 			_hpD = 1;
 		}
 		// Damage is truncated to int here and in the popup text, so 5.9 removes 5 points.
@@ -286,7 +286,7 @@ public class Player1Control : PlayerControl {
 		// This overload never changes the state or plays an animation. It only deducts health,
 		// shows feedback and re-enables air attacks.
 		_hpD = _hpD * _hpD / (_hpD + shield);
-		if (_hpD <= 0) {
+		if (_hpD < 1) {
 			_hpD = 1;
 		}
 		AudioControl.Instance.OnPlayerHit ();
@@ -305,7 +305,7 @@ public class Player1Control : PlayerControl {
 		base.hit (_hpD,isStun);
 		// Same armor formula and minimum of 1 as the knockback overload.
 		_hpD = _hpD * _hpD / (_hpD + shield);
-		if (_hpD <= 0) {
+		if (_hpD < 1) {
 			_hpD = 1;
 		}
 		AudioControl.Instance.OnPlayerHit ();

@@ -102,9 +102,12 @@ public class WaveManager : MonoBehaviour
                 }
                 InitUIPlayerControl.Instance.ChangeStageText(currentWave + 1, listWave.Count);
 
-                // Started by name, so it can be restarted after StopAllCoroutines when the next
-                // wave begins.
-                StartCoroutine("CountDownTimme");
+                // Started by name, so it can be restarted after StopAllCoroutines when a wave
+                // ends; later waves keep that countdown.
+                if (currentWave == 0)
+                {
+                    StartCoroutine("CountDownTimme");
+                }
                 InitUIPlayerControl.Instance.ChangeMissionText(listWave[currentWave].typeMission, 0, listWave[currentWave].countMission);
             }
         }
@@ -125,7 +128,7 @@ public class WaveManager : MonoBehaviour
         {
             StartCoroutine("CountDownTimme");
         }
-        else
+        else if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.gameover)
         {
             PlayerControl.Instance.DieCall(2);
         }
