@@ -361,6 +361,7 @@ public static class Scenes
         ui.powerupNoti = Add<PowerUpNotiControl>("PowerUp", canvas, false);
         ui.outof = OutOff(canvas);
         ui.lvUp = Add<LevelUpControl>("LevelUp", canvas, false);
+        foreach (var g in ui.lvUp.GetComponentsInChildren<Graphic>(true)) g.transform.SetParent(ui.lvUp.obj.transform, false);
         ui.GraySkill = new[] { "GraySkill1", "GraySkill2", "GraySkill3", "GrayDash" }.Select(g => Add<GraySkillControl>(g, canvas, false)).ToArray();
         ui.winUi = Obj("Win", canvas, false).AddComponent<winUiControl>();
         ui.winUi.Star = Enumerable.Range(1, 3).Select(i => Obj("Star" + i, ui.winUi.transform, false)).ToArray();

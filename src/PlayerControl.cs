@@ -279,6 +279,7 @@ public class PlayerControl : MonoBehaviour {
         // at map 4 the fixed part is 180.
         PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold") + GameManager.Instance.goldLevel * (1 + PlayerPrefs.GetFloat("Passiveskill1value") / 100) + (100 + 5 * WaveInfo.Instace.indexMap * WaveInfo.Instace.indexMap));
         GameStatesControl.Instance.gameState = GameStatesControl.GameState.gameover;
+        WaveManager.Instance.StopAllCoroutines();
     }
     public void OutDie()
     {
