@@ -128,7 +128,7 @@ public class WaveManager : MonoBehaviour
         {
             StartCoroutine("CountDownTimme");
         }
-        else if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.gameover)
+        else
         {
             PlayerControl.Instance.DieCall(2);
         }
