@@ -8,10 +8,8 @@ namespace UnityEngine
     [System.Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePosition = 14, FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -43,7 +41,6 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
     }
 
     public static class LayerMask

@@ -165,9 +165,7 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string state;
         public float normalizedTime;
-        public bool IsName(string name) { return state == name; }
     }
 
     public class Animator : Behaviour
@@ -185,7 +183,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo { state = state, normalizedTime = startTime + (float)(Time.timeAsDouble - playedAt) };
+            return new AnimatorStateInfo { normalizedTime = startTime + (float)(Time.timeAsDouble - playedAt) };
         }
     }
 
@@ -201,29 +199,24 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Material : Object
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Material() { }
-        public Material(Material source) { floats = new Dictionary<string, float>(source.floats); name = source.name; }
         public void SetFloat(string property, float value) { floats[property] = value; }
         public float GetFloat(string property) { return floats.TryGetValue(property, out var v) ? v : 0f; }
     }
 
     public class SkinnedMeshRenderer : Component
     {
-        public Material sharedMaterial = new Material();
         Material instance;
 
         public Material material
         {
-            get { return instance ?? (instance = sharedMaterial = new Material(sharedMaterial)); }
-            set { instance = sharedMaterial = value; }
+            get { return instance ?? (instance = new Material()); }
         }
 
         internal override Component Clone()

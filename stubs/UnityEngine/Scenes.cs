@@ -26,13 +26,11 @@ namespace UnityEngine.Advertisements
     {
         public static bool ready = true;
         public static ShowResult result = ShowResult.Finished;
-        public static int shown;
 
         public static bool IsReady() { return ready; }
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            shown++;
             showOptions.resultCallback?.Invoke(ready ? result : ShowResult.Failed);
         }
 
@@ -40,7 +38,6 @@ namespace UnityEngine.Advertisements
         {
             ready = true;
             result = ShowResult.Finished;
-            shown = 0;
         }
     }
 }
