@@ -90,10 +90,17 @@ public class GameManager : MonoBehaviour
     }
     public void RePlay()
     {
-        Time.timeScale = 1;
-        GameStatesControl.Instance.gameState = GameStatesControl.GameState.playing;
-        StaminaControl.Instance.changeStamina(-10);
-        LoadingControl.Instance.CallNext();
+        if (StaminaControl.Instance.CheckStamina(10))
+        {
+            Time.timeScale = 1;
+            GameStatesControl.Instance.gameState = GameStatesControl.GameState.playing;
+            StaminaControl.Instance.changeStamina(-10);
+            LoadingControl.Instance.CallNext();
+        }
+        else
+        {
+            InitUIPlayerControl.Instance.outof.InitGameObj(3);
+        }
     }
     public void Home()
     {

@@ -187,8 +187,7 @@ public class OutOffGoldControl : MonoBehaviour
                     btShow.interactable = true;
                 }
                 break;
-            // Stamina uses fixed amounts, 10 free and 100 in the pack, with no cooldown check, and
-            // btShow.interactable is left as the last call set it.
+            // Stamina uses fixed amounts, 10 free and 100 in the pack, with no cooldown check.
             case 3:
                 if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.menu)
                 {
@@ -205,6 +204,7 @@ public class OutOffGoldControl : MonoBehaviour
                 NameImg.sprite = SprName[2];
                 IconImg1.sprite = SprIcon[2];
                 IconImg2.sprite = SprIcon[2];
+                btShow.interactable = true;
                 break;
             default:
                 break;

@@ -248,6 +248,9 @@ public class Player1Control : PlayerControl {
 	
 	public override void hit(float _hpD,bool isFall,Vector3 posAttack) {
 		base.hit (_hpD, isFall, posAttack);
+		if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.playing) {
+			return;
+		}
 		// Armor scales damage down as d*d/(d+shield), so heavy hits lose proportionally less than
 		// light ones: with shield 10, a 10-point hit deals 5 and a 40-point hit deals 32.
 		_hpD = _hpD * _hpD / (_hpD + shield);
@@ -283,6 +286,9 @@ public class Player1Control : PlayerControl {
 	
 	public override void hit(float _hpD) {
 		base.hit (_hpD);
+		if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.playing) {
+			return;
+		}
 		// This overload never changes the state or plays an animation. It only deducts health,
 		// shows feedback and re-enables air attacks.
 		_hpD = _hpD * _hpD / (_hpD + shield);
@@ -303,6 +309,9 @@ public class Player1Control : PlayerControl {
 	
 	public override void hit(float _hpD,bool isStun) {
 		base.hit (_hpD,isStun);
+		if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.playing) {
+			return;
+		}
 		// Same armor formula and minimum of 1 as the knockback overload.
 		_hpD = _hpD * _hpD / (_hpD + shield);
 		if (_hpD < 1) {

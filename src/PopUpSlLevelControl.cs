@@ -9,8 +9,7 @@ public class PopUpSlLevelControl : MonoBehaviour {
     public Text[] textMission;
     public Sprite[] spr;
     /// <summary>
-    /// index is 1-based within a mode; the hard and god offsets of 30 and 60 continue one 90-level
-    /// count for rewards.
+    /// index is 1-based within a mode, and the rewards use it as the win pays them.
     /// </summary>
     public void activeObj(int index,string mode)
     {
@@ -38,10 +37,9 @@ public class PopUpSlLevelControl : MonoBehaviour {
         // Ten stages per world: index 11 shows "LEVEL 2-1".
         txtLevel.text = "LEVEL "+ ((index - 1) / 10 +1) + "-" + ((index - 1) % 10 + 1); 
 
-        goldreward.text = "+ " + (100 + 10 * (indexP + index)) + " GOLD";
-        // EXP grows with the square of the global index: hard level 5 is 35, so 100 + 5 * 1225 =
-        // 6225.
-        expreward.text = "+ " + (100 + 5 * (indexP+index)* (indexP + index)) + " EXP";
+        goldreward.text = "+ " + (100 + 10 * index) + " GOLD";
+        // EXP grows with the square of the index: level 5 gives 100 + 5 * 25 = 225.
+        expreward.text = "+ " + (100 + 5 * index * index) + " EXP";
 
         
         // Star keys are 1 to 3 and the arrays are read from 0.

@@ -37,15 +37,11 @@ public class ProfileControl : MonoBehaviour {
         float def1 = Mathf.Round(PlayerPrefs.GetFloat("shields") * baseGame[1].baseUp + PlayerPrefs.GetFloat("shields") * (PlayerPrefs.GetFloat("shields") + 1) * baseGame[1].valueUp / 2);
         float hi1 = Mathf.Round(PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2 * (1 + PlayerPrefs.GetFloat("Passiveskill2value") / 100));
 
-        // atk1 already includes attack1value, and this line adds the percent again to the shown
-        // bonus.
-        ATK.text = "" + Mathf.Round(basePlayer.baseA * (1 + basePlayer.vA * Mathf.Pow(level, basePlayer.scaleA) - basePlayer.vA)) + "\t<color=green> (+" + (atk1 + atk1 * (float)PlayerPrefs.GetFloat("attack1value") / 100) + ")</color>";
+        ATK.text = "" + Mathf.Round(basePlayer.baseA * (1 + basePlayer.vA * Mathf.Pow(level, basePlayer.scaleA) - basePlayer.vA)) + "\t<color=green> (+" + atk1 + ")</color>";
 
         DEF.text = "" + Mathf.Round(basePlayer.baseD * (1 + basePlayer.vD * Mathf.Pow(level, basePlayer.scaleD) - basePlayer.vD)) + "\t<color=green> (+" + (float)def1 + ")</color>";
 
-        // hi1 already includes Passiveskill2 on its series term, and the shown bonus adds the
-        // percent once more.
-        HP.text = "" + Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)) + "\t<color=green> (+" + (int)(hi1 + hi1 * PlayerPrefs.GetFloat("Passiveskill2value") / 100) + ")</color>";
+        HP.text = "" + Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)) + "\t<color=green> (+" + hi1 + ")</color>";
 
         CRIT.text = "" + PlayerPrefs.GetFloat("Passiveskill3value") + "% " + "\t<color=green> (+0%)</color>";
         CRITDAM.text = "" + PlayerPrefs.GetFloat("MaxCritDamage");

@@ -65,17 +65,20 @@ public class SelectLevelControl : MonoBehaviour
         // Maps a level number to its group of ten, wrapped to 0..4: level 1 to 10 gives 0, level
         // 23 gives 2, level 51 wraps back to 0.
         indexSlmap = (indexSlmap - 1) / 10 % 5;
-        // Hides the arrow that would leave the 0..4 range; a middle group shows both.
+        // Hides the arrow that would leave the 0..4 range and shows the other; a middle group
+        // shows both.
         if (indexSlmap <= 0)
         {
             indexSlmap = 0;
             previous.SetActive(false);
+            next.SetActive(true);
 
         }
         else if (indexSlmap >= 4)
         {
             indexSlmap = 4;
             next.SetActive(false);
+            previous.SetActive(true);
 
         }
         else

@@ -36,10 +36,6 @@ public class infoGroundControl : MonoBehaviour
         float def_tmp = Mathf.Round(PlayerPrefs.GetFloat("shields") * baseGame[1].baseUp + PlayerPrefs.GetFloat("shields") * (PlayerPrefs.GetFloat("shields") + 1) * baseGame[1].valueUp / 2);
         float hp_tmp = Mathf.Round(PlayerPrefs.GetFloat("healths") * baseGame[2].baseUp + PlayerPrefs.GetFloat("healths") * (PlayerPrefs.GetFloat("healths") + 1) * baseGame[2].valueUp / 2 * (1 + (PlayerPrefs.GetFloat("Passiveskill2value") / 100)));
 
-        // Attack and health are raised again here by their passive percentages.
-        atk_tmp += atk_tmp*PlayerPrefs.GetFloat("attack1value")/100;
-        hp_tmp = (int)(hp_tmp + hp_tmp * PlayerPrefs.GetFloat("Passiveskill2value") / 100);
-           
         // Level part is base*(1 + v*level^scale - v), which equals base at level 1.
         atk_tmp += Mathf.Round(basePlayer.baseA * (1 + (basePlayer.vA * Mathf.Pow(level, basePlayer.scaleA)) - basePlayer.vA));
         def_tmp += Mathf.Round(basePlayer.baseD * (1 + (basePlayer.vD * Mathf.Pow(level, basePlayer.scaleD)) - basePlayer.vD));

@@ -33,6 +33,23 @@ public class LevelSelectTests : Game
     }
 
     [Fact]
+    public void ReopenedOnAnEndGroupShowsTheArrowThatLeavesIt()
+    {
+        PlayerPrefs.SetString("selectmap", "mapnormal1");
+        Start();
+        Run("call SelectLevel Active");
+        for (int i = 0; i < 4; i++) Run("call SelectLevel Next");
+        Run("call SelectLevel deActive");
+        Run("call SelectLevel Active");
+        Assert.True(Shown("Next") && !Shown("Previous"));
+        PlayerPrefs.SetString("selectmap", "mapnormal45");
+        for (int i = 0; i < 4; i++) Run("call SelectLevel Previous");
+        Run("call SelectLevel deActive");
+        Run("call SelectLevel Active");
+        Assert.True(Shown("Previous") && !Shown("Next"));
+    }
+
+    [Fact]
     public void LockedModesShowTheirNotice()
     {
         PlayerPrefs.SetInt("countStarhard1", 3);
@@ -69,6 +86,10 @@ public class LevelSelectTests : Game
         Assert.Equal(("LEVEL 1-3", "+ 130 GOLD", "+ 145 EXP"), (popUp.txtLevel.text, popUp.goldreward.text, popUp.expreward.text));
         Assert.Equal(new[] { true, false, true }, Array.ConvertAll(popUp.starMission, s => s.activeSelf));
         Assert.Equal("mapnormal3", PlayerPrefs.GetString("nextscenes"));
+        PlayerPrefs.SetInt("unlocklevelhard", 2);
+        Run("call SelectLevel OpenMode 1");
+        Run("call Levelhard2 ClickMe");
+        Assert.Equal(("LEVEL 1-2", "+ 120 GOLD", "+ 120 EXP"), (popUp.txtLevel.text, popUp.goldreward.text, popUp.expreward.text));
     }
 
     [Fact]

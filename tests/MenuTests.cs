@@ -43,10 +43,13 @@ public class MenuTests : Game
         Start();
         Run("call Profile Active");
         Assert.Equal(("3", "Hero", "27.70%", "46.67%", "1 : 02 : 05", "57"), (Text("LEVEL"), Text("NAME"), Text("EXP"), Text("GAMECOM"), Text("TIMEPLAY"), Text("ENEMYKILL")));
-        Assert.Equal(("37\t<color=green> (+14.3)</color>", "9\t<color=green> (+4)</color>", "368\t<color=green> (+115)</color>"), (Text("ATK"), Text("DEF"), Text("HP")));
+        Assert.Equal(("37\t<color=green> (+13)</color>", "9\t<color=green> (+4)</color>", "368\t<color=green> (+96)</color>"), (Text("ATK"), Text("DEF"), Text("HP")));
         Assert.Equal(("15% \t<color=green> (+0%)</color>", "345"), (Text("CRIT"), Text("CRITDAM")));
         Run("call Info ChangeText");
-        Assert.Equal(("3", "27.70%", "51.3", "13", "483"), (Text("lvText"), Text("perText"), Text("atk"), Text("def"), Text("hp")));
+        Assert.Equal(("3", "27.70%", "50", "13", "464"), (Text("lvText"), Text("perText"), Text("atk"), Text("def"), Text("hp")));
+        Run("load mapnormal1");
+        Frames(1);
+        Assert.Equal("464/464", Get<hpPlayerControl>("HpBar").t.text);
     }
 
     [Fact]

@@ -223,6 +223,11 @@ public class StageTests : Game
         Assert.True(Shown("Banner1"));
         Assert.Equal(("Die", GameStatesControl.GameState.gameover), (Anim, State));
         Assert.Equal(105, PlayerPrefs.GetFloat("gold"));
+        var hp = Hp;
+        Run("touch Player0 Enemy1Sword");
+        Run("touch Player0 Enemy1Skill");
+        Hero.hit(1000, true);
+        Assert.Equal((105f, hp), (PlayerPrefs.GetFloat("gold"), Hp));
         Run("call Player0 OutDie");
         Assert.True(Shown("Lose"));
     }

@@ -87,6 +87,8 @@ public class StoreTests : Game
         Assert.False(o.btShow.interactable);
         Run("call OutOff BuyNow");
         Assert.True(Shown("GemTab"));
+        Run("call OutOff InitGameObj 3");
+        Assert.True(o.btShow.interactable);
     }
 
     [Fact]

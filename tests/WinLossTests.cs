@@ -108,6 +108,18 @@ public class WinLossTests : Game
     }
 
     [Fact]
+    public void ReplayWithoutStaminaOpensTheOutOfStaminaPopup()
+    {
+        PlayerPrefs.SetFloat("stamina", 8);
+        PlayerPrefs.SetString("TimeStamina", System.DateTime.UtcNow.ToString());
+        Stage();
+        Run("call GameManager RePlay");
+        Frames(1);
+        Assert.True(Engine.Find("OutOff").activeSelf);
+        Assert.Equal(8, PlayerPrefs.GetFloat("stamina"));
+    }
+
+    [Fact]
     public void PauseFreezesTheStageThenResumesReplaysOrGoesHome()
     {
         PlayerPrefs.SetFloat("volumnMusic", 0.4f);
