@@ -32,6 +32,7 @@ public static class Program
         string result;
         try
         {
+            Engine.Starts();
             result = Command(w);
         }
         catch (Exception e)
@@ -56,7 +57,9 @@ public static class Program
                 return "time " + Time.time.ToString("F2") + "s";
             case "call":
                 var target = Get(w[1]);
-                if (target.GetComponent<Button>() is Button b && !b.interactable) return w[1] + " is not interactable";
+                if (target.transform.parent != null && !target.transform.parent.gameObject.activeInHierarchy) return w[1] + " is in a hidden panel";
+                if (target.GetComponent<Button>() is Button b && (!b.interactable || !target.activeInHierarchy)) return w[1] + " is not interactable";
+                while (target.transform.parent != null && !Engine.Receives(target, w[2], w.Length > 3 ? 1 : 0)) target = target.transform.parent.gameObject;
                 target.SendMessage(w[2], w.Length > 3 ? w[3] : null);
                 return "ok";
             case "set":
@@ -71,14 +74,16 @@ public static class Program
                 Get(w[1]).SetActive(w[2] == "on");
                 return "ok";
             case "touch":
+                if (!Get(w[1]).activeInHierarchy || !Get(w[2]).activeInHierarchy) return "not on the field";
                 Get(w[1]).SendMessage("OnTriggerEnter", Get(w[2]).GetComponent<Collider>());
                 return "ok";
             case "load":
                 Engine.LoadNow(w[1]);
                 return "ok";
             case "show":
-                return string.Join("\n", (w.Length > 1 ? new[] { Get(w[1]) } : Engine.Objects.Where(g => g.transform.parent == null))
+                var shown = string.Join("\n", (w.Length > 1 ? new[] { Get(w[1]) } : Engine.Objects.Where(g => g.transform.parent == null))
                     .SelectMany(g => Show(g, g.name, w.Length > 1)));
+                return shown.Length > 0 || w.Length == 1 ? shown : w[1] + (Get(w[1]).activeInHierarchy ? ": shown" : " (hidden)");
             case "prefs":
                 return string.Join("\n", PlayerPrefs.Lines);
             default:
@@ -112,6 +117,7 @@ public static class Program
             case TextMeshProUGUI t: return "\"" + t.text + "\"";
             case Image i: return "fill " + i.fillAmount.ToString("F2") + (i.sprite != null ? " sprite " + i.sprite.name : "");
             case Slider s: return "value " + s.value.ToString("F2");
+            case AudioSource a: return "volume " + a.volume.ToString("F2");
             case Toggle t: return t.isOn ? "on" : "off";
             case Button b: return b.interactable ? null : "disabled";
             case Animator a: return a.state == null ? null : "playing " + a.state;

@@ -371,7 +371,9 @@ public static class Scenes
         ui.winUi.mission = Enumerable.Range(1, 3).Select(i => Obj("Mission" + i, ui.winUi.transform).AddComponent<Animator>()).ToArray();
         ui.winUi.t = new[] { "Exp", "GoldWon", "Time" }.Select(t => Label(t, ui.winUi.transform, "")).ToArray();
         ui.winUi.rewardGold = Obj("AdGold", ui.winUi.transform);
+        ui.winUi.rewardGold.AddComponent<Button>();
         ui.winUi.rewardExp = Obj("AdExp", ui.winUi.transform);
+        ui.winUi.rewardExp.AddComponent<Button>();
         ui.winUi.expAnim = ui.winUi.t[0].gameObject.AddComponent<Animator>();
         ui.winUi.goldAnim = ui.winUi.t[1].gameObject.AddComponent<Animator>();
         Fill(ui.winUi);

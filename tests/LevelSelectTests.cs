@@ -103,7 +103,7 @@ public class LevelSelectTests : Game
         Run("call SelectLevel Play");
         Frames(1);
         Assert.True(Shown("SelectLevel") && Shown("OutOff"));
-        Run("call OutOff WatchVideo");
+        Run("call WatchBt WatchVideo");
         Assert.Equal("15", Get<textControl>("StaminaText").txt.text);
         Run("call SelectLevel Play");
         Frames(1);

@@ -79,7 +79,7 @@ public class StoreTests : Game
         var o = Get<OutOffGoldControl>("OutOff");
         Run("call OutOff InitGameObj 1");
         Assert.Equal(("Free Coins", "688<sprite=0>", "4131<sprite=0>"), (o.tNameFree.text, o.tRemains.text, o.tValue.text));
-        Run("call OutOff WatchVideo");
+        Run("call WatchBt WatchVideo");
         Assert.Equal("688", Counter("Gold"));
         Assert.False(Shown("OutOff"));
         Run("call OutOff InitGameObj 2");
@@ -100,7 +100,7 @@ public class StoreTests : Game
         Run("call Pause ActiveObject");
         Run("call Pause Replay");
         Assert.StartsWith("Out of Stamina", Get<OutOffGoldControl>("OutOff").tContent.text);
-        Run("call OutOff WatchVideo");
+        Run("call WatchBt WatchVideo");
         Assert.Equal(15, PlayerPrefs.GetFloat("stamina"));
         Run("call OutOff InitGameObj 3");
         Run("call OutOff BuyNow");

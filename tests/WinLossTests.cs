@@ -42,7 +42,7 @@ public class WinLossTests : Game
         var played = 180 - WaveManager.Instance.timeCountDown;
         Assert.Equal(played / 60 + ":" + (played % 60).ToString("00"), Text("Time"));
         Assert.All(Get<winUiControl>("Win").Star, s => Assert.True(s.activeSelf));
-        Run("call Win showAdGold");
+        Run("call AdGold showAdGold");
         Assert.Equal(130, PlayerPrefs.GetFloat("gold"));
     }
 
@@ -78,7 +78,7 @@ public class WinLossTests : Game
         Assert.Equal("Lv.2 99.05% 16 27 4 7 160 273", string.Join(" ", up.obj.GetComponentsInChildren<Text>().Select(t => t.text)));
         Run("call LevelUp deActive");
         Assert.False(GameManager.Instance.LevelUp);
-        Run("call Win showAdExp");
+        Run("call AdExp showAdExp");
         Assert.True(up.obj.activeInHierarchy);
         Assert.Equal("Lv.3", up.LvText.text);
         Assert.Equal(1, PlayerPrefs.GetInt("ulskill2"));

@@ -64,7 +64,7 @@ namespace UnityEngine
             Time.Advance();
             Input.NextFrame();
             Physics.Step();
-            foreach (var m in Behaviours()) if (!m.started && Live(m)) m.DoStart();
+            Starts();
             foreach (var m in Behaviours()) if (m.started && Live(m)) m.Call("Update");
             foreach (var c in coroutines.ToList())
                 if (coroutines.Contains(c) && c.frame < frame && c.until <= Time.timeAsDouble) Step(c);
@@ -74,6 +74,16 @@ namespace UnityEngine
                 t.act();
             }
             if (nextScene != null) LoadNow(nextScene);
+        }
+
+        public static void Starts()
+        {
+            foreach (var m in Behaviours()) if (!m.started && Live(m)) m.DoStart();
+        }
+
+        public static bool Receives(GameObject g, string method, int args)
+        {
+            return g.components.OfType<MonoBehaviour>().Any(m => MonoBehaviour.Method(m.GetType(), method, args) != null);
         }
 
         public static void Frames(int count)
