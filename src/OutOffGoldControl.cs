@@ -283,14 +283,14 @@ public class OutOffGoldControl : MonoBehaviour
                                     if (GameStatesControl.Instance.gameState != GameStatesControl.GameState.menu && GameStatesControl.Instance.gameState != GameStatesControl.GameState.selectmap)
                                     {
                                         gameObject.SetActive(false);
-                                    }
-                                    else
-                                    {
-                                        MenuControl.Instance.staminaTextControl.Change();
                                         if (GameStatesControl.Instance.gameState == GameStatesControl.GameState.pause)
                                         {
                                             GameManager.Instance.RePlay();
                                         }
+                                    }
+                                    else
+                                    {
+                                        MenuControl.Instance.staminaTextControl.Change();
                                     }
                                 }
                             }

@@ -165,6 +165,7 @@ public class StageTests : Game
     {
         PlayerPrefs.SetInt("ulskill1", 1);
         PlayerPrefs.SetFloat("skill1countdown", 5);
+        PlayerPrefs.SetFloat("skill1value", 20);
         Start("mapnormal1");
         Run("call Player0 OutInit");
         Frames(2);
@@ -200,6 +201,8 @@ public class StageTests : Game
         Assert.False(Shown("GraySkill2"));
         Run("call UI PlayerBt OnSkill1");
         Assert.Equal("Skill1", Anim);
+        Run("call Player0 MathfDameS1");
+        Assert.Equal(16 * 3 * 1.2f, Hero.CurrentDame, 3);
         Frames(30);
         Assert.Equal(0.9f, Get<GraySkillControl>("GraySkill1").img.fillAmount, 2);
     }

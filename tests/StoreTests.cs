@@ -92,7 +92,7 @@ public class StoreTests : Game
     }
 
     [Fact]
-    public void OutOfStaminaInAStageGivesTenThenBuyNowOpensTheMenuStore()
+    public void OutOfStaminaInAPausedStageGivesTenAndReplaysThenBuyNowOpensTheMenuStore()
     {
         PlayerPrefs.SetFloat("stamina", 5);
         PlayerPrefs.SetString("TimeStamina", DateTime.UtcNow.ToString());
@@ -101,7 +101,7 @@ public class StoreTests : Game
         Run("call Pause Replay");
         Assert.StartsWith("Out of Stamina", Get<OutOffGoldControl>("OutOff").tContent.text);
         Run("call WatchBt WatchVideo");
-        Assert.Equal(15, PlayerPrefs.GetFloat("stamina"));
+        Assert.Equal((5f, GameStatesControl.GameState.playing), (PlayerPrefs.GetFloat("stamina"), GameStatesControl.Instance.gameState));
         Run("call OutOff InitGameObj 3");
         Run("call OutOff BuyNow");
         Frames(3);
