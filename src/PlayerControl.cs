@@ -178,17 +178,15 @@ public class PlayerControl : MonoBehaviour {
         DamageTaken = hp * 15 / 100;
         PerScreat = PlayerPrefs.GetFloat("Passiveskill3value");
 
-        Transform wpon = PathologicalGames.PoolManager.Pools["weapon"].Spawn("weapon" + indexW);
+        wpon = PathologicalGames.PoolManager.Pools["weapon"].Spawn("weapon" + indexW);
         wpon.parent = Sword;
         wpon.localPosition = Vector3.zero;
         wpon.localRotation = Quaternion.identity;
-        this.wpon = wpon;
-        Transform helmet = PathologicalGames.PoolManager.Pools["helmet"].Spawn("helmet" + indexH);
+        helmet = PathologicalGames.PoolManager.Pools["helmet"].Spawn("helmet" + indexH);
         helmet.parent = headPos;
         // Fixed offset and angles that seat the helmet on the head bone.
         helmet.localPosition = new Vector3(0.01738725f, 0.005064867f, 0);
         helmet.localEulerAngles = new Vector3(-107.927f, 89.99999f, 0);
-        this.helmet = helmet;
 
 
         countDownSkill1 =  PlayerPrefs.GetFloat("skill1countdown");

@@ -39,7 +39,7 @@ public class ProfileControl : MonoBehaviour {
 
         ATK.text = "" + Mathf.Round(basePlayer.baseA * (1 + basePlayer.vA * Mathf.Pow(level, basePlayer.scaleA) - basePlayer.vA)) + "\t<color=green> (+" + atk1 + ")</color>";
 
-        DEF.text = "" + Mathf.Round(basePlayer.baseD * (1 + basePlayer.vD * Mathf.Pow(level, basePlayer.scaleD) - basePlayer.vD)) + "\t<color=green> (+" + (float)def1 + ")</color>";
+        DEF.text = "" + Mathf.Round(basePlayer.baseD * (1 + basePlayer.vD * Mathf.Pow(level, basePlayer.scaleD) - basePlayer.vD)) + "\t<color=green> (+" + def1 + ")</color>";
 
         HP.text = "" + Mathf.Round(basePlayer.baseH * (1 + basePlayer.vH * Mathf.Pow(level, basePlayer.scaleH) - basePlayer.vH)) + "\t<color=green> (+" + hi1 + ")</color>";
 

@@ -76,7 +76,7 @@ public class SkillObjControl : MonoBehaviour
             MenuControl.Instance.goldTextControl.Change();
             // value and countDown are indexed by the current level before the increment, so each
             // array needs at least 10 entries.
-            PlayerPrefs.SetFloat(name + "value", (float)value[level]);
+            PlayerPrefs.SetFloat(name + "value", value[level]);
             if (!isPassive)
             {
                 PlayerPrefs.SetFloat(name + "countdown", countDown[level]);
@@ -100,7 +100,7 @@ public class SkillObjControl : MonoBehaviour
         {
             PlayerPrefs.SetFloat("gem", PlayerPrefs.GetFloat("gem") - CalculatorPrice(level, FirstGem));
             MenuControl.Instance.gemTextControl.Change();
-            PlayerPrefs.SetFloat(name + "value", (float)value[level]);
+            PlayerPrefs.SetFloat(name + "value", value[level]);
             if (!isPassive)
             {
                 PlayerPrefs.SetFloat(name + "countdown", countDown[level]);
