@@ -4,7 +4,7 @@ using UnityEngine;
 public class Skill3RenderControl : MonoBehaviour
 {
     public float speed;
-    float d;
+    float damage;
 
     /// <summary>
     /// Moves one unit nearer the camera on z and takes the damage at launch, so later stat changes
@@ -15,7 +15,7 @@ public class Skill3RenderControl : MonoBehaviour
 
         transform.position = trs.position + new Vector3(0, 0, -1);
         transform.right = trs.right;
-        d = PlayerControl.Instance.CurrentDame;
+        damage = PlayerControl.Instance.CurrentDame;
         Invoke("Deactive", 5);
 
     }
@@ -32,10 +32,10 @@ public class Skill3RenderControl : MonoBehaviour
         {
             if (UnityEngine.Random.Range(0,100) < PlayerControl.Instance.PerScreat + PlayerControl.Instance.critalBonus)
             {
-                col.GetComponent<EnemyBase>().hit(d * (2 + PlayerControl.Instance.CreateDamageSacle),true,true);
+                col.GetComponent<EnemyBase>().hit(damage * (2 + PlayerControl.Instance.CreateDamageSacle),true,true);
 
             }
-            else col.GetComponent<EnemyBase>().hit(d,true,false);
+            else col.GetComponent<EnemyBase>().hit(damage,true,false);
             InitUIPlayerControl.Instance.hitTextControl.Hit(1);
         }
     }

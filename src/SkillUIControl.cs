@@ -28,35 +28,35 @@ public class SkillUIControl : MonoBehaviour
 
     public void clickinforSkill(int indexSelect)
     {
-        string sKillInfor;
-        string thrInfor = string.Empty;
+        string skillInfor;
+        string nextInfor = string.Empty;
         _indexSelect = indexSelect;
         // Level 0 shows +0; otherwise the value of the last bought level, level - 1.
-        sKillInfor = ((skillObj[indexSelect].level == 0) ? "+0" : ("+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level - 1])) + "% " + skillObj[indexSelect].ValueOfSkill; ;
+        skillInfor = ((skillObj[indexSelect].level == 0) ? "+0" : ("+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level - 1])) + "% " + skillObj[indexSelect].ValueOfSkill; ;
         if (skillObj[indexSelect].level < 10)
         {
             // Next upgrade text uses value[level]; at level 10 there is none and the arrow hides.
-            thrInfor = "\n \n+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level] + "% " + skillObj[indexSelect].ValueOfSkill;
+            nextInfor = "\n \n+" + skillObj[indexSelect].TextValue + skillObj[indexSelect].value[skillObj[indexSelect].level] + "% " + skillObj[indexSelect].ValueOfSkill;
             arrow.SetActive(true);
         }
         else
         {
-            thrInfor = string.Empty;
+            nextInfor = string.Empty;
             arrow.SetActive(false);
         }
 
         if (!skillObj[indexSelect].isPassive)
         {
             // At level 0 the cooldown comes from the saved key instead of the array.
-            sKillInfor += "\n Cooldown " + ((skillObj[indexSelect].level == 0) ? PlayerPrefs.GetFloat(skillObj[indexSelect].name + "countdown") : (skillObj[indexSelect].countDown[skillObj[indexSelect].level - 1])) + " s";
+            skillInfor += "\n Cooldown " + ((skillObj[indexSelect].level == 0) ? PlayerPrefs.GetFloat(skillObj[indexSelect].name + "countdown") : (skillObj[indexSelect].countDown[skillObj[indexSelect].level - 1])) + " s";
             if (skillObj[indexSelect].level < 10)
             {
-                thrInfor += "\n Cooldown " + skillObj[indexSelect].countDown[skillObj[indexSelect].level] + " s";
+                nextInfor += "\n Cooldown " + skillObj[indexSelect].countDown[skillObj[indexSelect].level] + " s";
             }
             else
             {
                 // At the cap, the next-level cooldown text is blanked too.
-                thrInfor = string.Empty;
+                nextInfor = string.Empty;
             }
         }
         // A locked skill shows its unlock condition with level -1 and no prices.
@@ -69,7 +69,7 @@ public class SkillUIControl : MonoBehaviour
         }
         else
         {
-            inforControl.ChangeUI(skillObj[indexSelect].ava, skillObj[indexSelect].nameSkill, skillObj[indexSelect].infor, skillObj[indexSelect].level - 1, sKillInfor, thrInfor, skillObj[indexSelect].CalculatorPrice(skillObj[indexSelect].level, skillObj[indexSelect].FirstGold), skillObj[indexSelect].CalculatorPrice(skillObj[indexSelect].level, skillObj[indexSelect].FirstGem), indexSelect);
+            inforControl.ChangeUI(skillObj[indexSelect].ava, skillObj[indexSelect].nameSkill, skillObj[indexSelect].infor, skillObj[indexSelect].level - 1, skillInfor, nextInfor, skillObj[indexSelect].CalculatorPrice(skillObj[indexSelect].level, skillObj[indexSelect].FirstGold), skillObj[indexSelect].CalculatorPrice(skillObj[indexSelect].level, skillObj[indexSelect].FirstGem), indexSelect);
 
         }
         for (int i = 0; i < skillObj.Length; i++)

@@ -17,15 +17,15 @@ public class StaminaControl : MonoBehaviour
         {
             Stamina = (int)PlayerPrefs.GetFloat("stamina");
             DateTime _timerShow = Convert.ToDateTime(PlayerPrefs.GetString("TimeStamina"));
-            TimeSpan def = DateTime.UtcNow.Subtract(_timerShow);
-            changeStamina((int)def.TotalMinutes, false);
-            // def.Seconds is the seconds part of the span, 0..59, so 90 s away gives 1 point and
+            TimeSpan diff = DateTime.UtcNow.Subtract(_timerShow);
+            changeStamina((int)diff.TotalMinutes, false);
+            // diff.Seconds is the seconds part of the span, 0..59, so 90 s away gives 1 point and
             // the next in 30 s.
-            CurrentTime = Time.unscaledTime + 60 - def.Seconds % 60;
+            CurrentTime = Time.unscaledTime + 60 - diff.Seconds % 60;
 
             // Backdates the saved time by the leftover seconds so the partial minute is not lost
             // on the next load.
-            PlayerPrefs.SetString("TimeStamina", DateTime.UtcNow.Subtract(new TimeSpan(0,0, def.Seconds % 60)).ToString());
+            PlayerPrefs.SetString("TimeStamina", DateTime.UtcNow.Subtract(new TimeSpan(0,0, diff.Seconds % 60)).ToString());
         }
         else
         {

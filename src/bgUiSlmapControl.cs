@@ -8,7 +8,7 @@ public class bgUiSlmapControl : MonoBehaviour
     public Image nameImg;
     public Sprite[] spr;
     public Sprite[] nameSpr;
-    int vinl;
+    int indexBg;
     private void Start()
     {
         // "selectmap" is a mode prefix followed by the map number. Each Remove count strips the
@@ -16,40 +16,40 @@ public class bgUiSlmapControl : MonoBehaviour
         string scene = PlayerPrefs.GetString("selectmap");
         if (scene.Contains("normal"))
         {
-            vinl = System.Convert.ToInt32(scene.Remove(0, 9));
+            indexBg = System.Convert.ToInt32(scene.Remove(0, 9));
         }
         else if (scene.Contains("hard"))
         {
-            vinl = System.Convert.ToInt32(scene.Remove(0, 7));
+            indexBg = System.Convert.ToInt32(scene.Remove(0, 7));
         }
         else if (scene.Contains("god"))
         {
-            vinl = System.Convert.ToInt32(scene.Remove(0, 6));
+            indexBg = System.Convert.ToInt32(scene.Remove(0, 6));
         }
         // Maps ten map numbers to each of five backgrounds: 1–10 give 0, 11–20 give 1, 51 gives 0.
         // An unmatched key leaves 0, and (0-1)/10 truncates to 0.
-        vinl = ((vinl - 1) / 10) % 5;
+        indexBg = ((indexBg - 1) / 10) % 5;
     }
     public void Change(int index, bool playAnim)
     {
         // false only stores the index and restarts "run". true swaps both sprites at once.
         if (!playAnim)
         {
-            vinl = index;
+            indexBg = index;
             animator.Play("run", 0, 0f);
         }
         else
         {
-            vinl = index;
-            img.sprite = spr[vinl];
-            nameImg.sprite = nameSpr[vinl];
+            indexBg = index;
+            img.sprite = spr[indexBg];
+            nameImg.sprite = nameSpr[indexBg];
             nameImg.SetNativeSize();
         }
     }
     void ChangeImage()
     {
-        img.sprite = spr[vinl];
-        nameImg.sprite = nameSpr[vinl];
+        img.sprite = spr[indexBg];
+        nameImg.sprite = nameSpr[indexBg];
         nameImg.SetNativeSize();
     }
 }
