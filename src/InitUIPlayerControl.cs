@@ -43,8 +43,8 @@ public class InitUIPlayerControl : MonoBehaviour
     }
     public void WinCall()
     {
-        string mode = WaveInfo.Instace.modeMap;
-        int index = WaveInfo.Instace.indexMap;
+        string mode = WaveInfo.Instance.modeMap;
+        int index = WaveInfo.Instance.indexMap;
         bool[] missions = { true, PlayerControl.Instance.DamageTaken > 0, WaveManager.Instance.timeCountDown >= 60 };
         int count = 0;
         for (int i = 0; i < 3; i++)

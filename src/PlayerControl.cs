@@ -275,7 +275,7 @@ public class PlayerControl : MonoBehaviour {
         gameObject.layer = LayerMask.NameToLayer("edie");
         // Gold reward = goldLevel * (1 + Passiveskill1value / 100) + 100 + 5 * indexMap squared;
         // at map 4 the fixed part is 180.
-        PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold") + GameManager.Instance.goldLevel * (1 + PlayerPrefs.GetFloat("Passiveskill1value") / 100) + (100 + 5 * WaveInfo.Instace.indexMap * WaveInfo.Instace.indexMap));
+        PlayerPrefs.SetFloat("gold", PlayerPrefs.GetFloat("gold") + GameManager.Instance.goldLevel * (1 + PlayerPrefs.GetFloat("Passiveskill1value") / 100) + (100 + 5 * WaveInfo.Instance.indexMap * WaveInfo.Instance.indexMap));
         GameStatesControl.Instance.gameState = GameStatesControl.GameState.gameover;
         WaveManager.Instance.StopAllCoroutines();
     }

@@ -51,7 +51,7 @@ public class WaveManager : MonoBehaviour
     {
         ListEBase = new List<EnemyBase>();
         
-        InitUIPlayerControl.Instance.ChangeTitleMap(WaveInfo.Instace.mapName);
+        InitUIPlayerControl.Instance.ChangeTitleMap(WaveInfo.Instance.mapName);
         Application.targetFrameRate = 60;
         // 180 seconds for the stage. Later waves restart the countdown without resetting it.
         ChangeTime(180);
@@ -322,6 +322,6 @@ public class WaveManager : MonoBehaviour
     {
         // Stores "map" + modeMap + indexMap. For example, modeMap "hard" and indexMap 3 give
         // "maphard3".
-        PlayerPrefs.SetString("selectmap", "map" + WaveInfo.Instace.modeMap + WaveInfo.Instace.indexMap);
+        PlayerPrefs.SetString("selectmap", "map" + WaveInfo.Instance.modeMap + WaveInfo.Instance.indexMap);
     }
 }

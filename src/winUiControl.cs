@@ -61,7 +61,7 @@ public class winUiControl : MonoBehaviour
             {
                 isChangeGold = false;
                 // The bracket shows 100 plus 10 per map index, so index 3 shows "(+130)".
-                t[1].text = "" + GetString(_gold) + "  (+" + GetString(100 + 10 * WaveInfo.Instace.indexMap) + ")";
+                t[1].text = "" + GetString(_gold) + "  (+" + GetString(100 + 10 * WaveInfo.Instance.indexMap) + ")";
             }
         }
         if (isChangeExp)
@@ -73,7 +73,7 @@ public class winUiControl : MonoBehaviour
                 isChangeExp = false;
                 // The experience bonus grows with the square of the map index: index 3 gives 100 +
                 // 5*9 = 145.
-                t[0].text = "" + GetString(_exp) + "  (+" + GetString(100 + 5 * WaveInfo.Instace.indexMap* WaveInfo.Instace.indexMap) + ")";
+                t[0].text = "" + GetString(_exp) + "  (+" + GetString(100 + 5 * WaveInfo.Instance.indexMap* WaveInfo.Instance.indexMap) + ")";
             }
         }
 
